@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class HintTime : MonoBehaviour {
+
+	void Start () {
+	
+	}
+	
+	void Update () {
+	
+	}
+}
