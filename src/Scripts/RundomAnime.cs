@@ -14,6 +14,7 @@ public class RundomAnime : MonoBehaviour {
 	void Start () {
 		this.anime_cnt = (this.anime_cnt + 1)%2;
 		this.sprite.SetSprite(this.sprite_id + this.anime_cnt);
+		StartCoroutine("Animation");
 	}
 	
 	private IEnumerator Animation()

@@ -77,7 +77,7 @@ namespace Belvonix.Ad
 				iconParams.iconViewLayoutWidth = 360;
 				mAdViewId = IMobileSdkAdsUnityPlugin.show (
 					mSpotId,
-					adType,
+					(IMobileSdkAdsUnityPlugin.AdType)adType,
 					x,
 					y,
 					iconParams
@@ -122,7 +122,7 @@ namespace Belvonix.Ad
 				
 				mAdViewId = IMobileSdkAdsUnityPlugin.show (
 					mSpotId,
-					adType,								//その画面で出すサイズ
+					(IMobileSdkAdsUnityPlugin.AdType)adType,								//その画面で出すサイズ
 					IMobileSdkAdsUnityPlugin.AdAlignPosition.CENTER,	//上下左右中央:中央
 					IMobileSdkAdsUnityPlugin.AdValignPosition.TOP			//上下左右中央の上:上
 				);

@@ -5,6 +5,8 @@ using System;					// google_mobaile_ads_unity用に必要です.
 
 namespace Belvonix.Ad
 {
+	public delegate void DgInterstitialAdClosed();
+
 	public class MyAdMob
 	{
 		BannerView mBannerView;
