@@ -128,7 +128,7 @@ public class Host
 		Vector3 world;
 		if (xy.Length == 2 && float.TryParse(xy[0], NumberStyles.Float, CultureInfo.InvariantCulture, out var x) && float.TryParse(xy[1], NumberStyles.Float, CultureInfo.InvariantCulture, out var y))
 			world = new Vector3(x, y, 0);
-		else if (GameObject.Find(arg) is GameObject target && target)
+		else if (Target(arg) is GameObject target)
 			world = target.transform.position;
 		else { Console.WriteLine("nothing to tap named " + arg); return; }
 		var main = Controller.getInstance().main;
@@ -138,6 +138,13 @@ public class Host
 		Frame();
 		Input.buttonsUp.Add("Fire1");
 		Frame();
+	}
+
+	// what a tap in the field hits first: an object of that name with a 2D collider
+	static GameObject Target(string name)
+	{
+		var hit = Object.FindObjectsOfType(typeof(Collider2D)).Cast<Collider2D>().FirstOrDefault(c => c.enabled && c.name == name);
+		return hit ? hit.gameObject : GameObject.Find(name);
 	}
 
 	public void Look()

@@ -18,8 +18,42 @@ public abstract class GameTest : IDisposable
 	protected Controller game { get { return Controller.getInstance(); } }
 	protected SaveData data { get { return game.data; } }
 
-	protected void Start() { host = new Host(prefs); }
 	protected void Run(params string[] commands) { host.Run(commands); }
+
+	// a new start of the game on the test's save file, up to the title screen
+	protected void ToTitle()
+	{
+		host = new Host(prefs);
+		Run("wait 2");
+	}
+
+	protected void ToSelect() { Run("click img_title", "wait 1"); }
+
+	// a first run: language, title, the how-to and the stage 1 guide passed
+	protected void FirstSelect()
+	{
+		ToTitle();
+		Run("click ibtn_SelectJapaneseButton", "wait 1");
+		ToSelect();
+		Run("click Sprite - btn_howtoOK", "click Stage1Back");
+	}
+
+	// from the stage select into a stage, up to the moment the cats can be tapped
+	protected void Play(int stage, string mode)
+	{
+		Run("click ibtn_StageButton_" + stage.ToString("00") + "01", "click Sprite - btn_" + mode, "wait 8", "touch", "wait 2");
+	}
+
+	// an object under the screen's centre, inactive ones too
+	protected static GameObject Ui(string path)
+	{
+		var t = GameObject.Find("UI Root (2D)").transform.Find("Camera/Center/" + path);
+		return t == null ? null : t.gameObject;
+	}
+
+	protected static bool Shown(string path) { return Ui(path).activeInHierarchy; }
+	protected static string Text(string path) { return Ui(path).GetComponent<UILabel>().text; }
+	protected static string SpriteName(string path) { return Ui(path).GetComponent<UISprite>().spriteName; }
 
 	public void Dispose()
 	{
