@@ -53,6 +53,7 @@ public class ControllerTests : GameTest
 		Assert.True(game.isWaitedFlag);
 		Run("wait 5.5");
 		Assert.Equal(Controller.GAME_FLG.SELECT, game.game_flg);
+		Assert.True(Shown("stagePanel/Stage02/ibtn_StageButton_0201"));
 	}
 
 	[Fact]

@@ -59,5 +59,6 @@ public abstract class GameTest : IDisposable
 	{
 		Console.SetOut(console);
 		File.Delete(prefs);
+		Assert.DoesNotContain("Exception:", output.ToString());
 	}
 }

@@ -15,6 +15,8 @@ public class PlayTests : GameTest
 
 		Run("touch", "wait 2");
 		Assert.False(game.is_lock);
+		var camera = GameObject.Find("Main Camera").transform.position;
+		Assert.True(camera.y != 0 && Mathf.Clamp(camera.x, -27.5f, 27.5f) == camera.x && camera.z == -10);
 		Run("tap Atari_1");
 		Assert.Equal(10, data.stage_clear_flg[0]);
 		Run("tap Atari_0");
@@ -158,6 +160,7 @@ public class PlayTests : GameTest
 		Assert.Contains("Share: 大量のねこ", output.ToString());
 		Run("click Sprite - btn_Ok", "wait 1");
 		Assert.Contains("AdMob: interstitial shown", output.ToString());
+		Assert.True(Belvonix.Ad.MyInterstitial.GetInstance().IsLoaded());
 		Assert.Equal(Controller.GAME_FLG.SELECT, game.game_flg);
 		Assert.True(Shown("stagePanel"));
 		Assert.Empty(game.result_obj);

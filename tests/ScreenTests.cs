@@ -44,8 +44,13 @@ public class ScreenTests : GameTest
 		}
 		Assert.Equal(2, frames.Count);
 
-		ToSelect();
+		new GameObject("img_title").SendMessage("OnClick");
+		Engine.Step();
+		Assert.Equal(Controller.GAME_FLG.TITLE, game.game_flg);
+		Ui("ImagePanel/img_title").SendMessage("OnClick");
+		Engine.Step();
 		Assert.Equal(Controller.GAME_FLG.SELECT, game.game_flg);
+		Run("wait 1");
 		Assert.True(Shown("stagePanel"));
 	}
 

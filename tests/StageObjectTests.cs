@@ -13,11 +13,14 @@ public class StageObjectTests : GameTest
 		data.stage_lock_flg[9] = 0;
 		ToSelect();
 		Play(10, "nekomata");
+		var camera = GameObject.Find("Main Camera").transform;
+		camera.position = new Vector3(0, 0, -10);
+		Run("wait 0.1");
 		var cats = Object.FindObjectsOfType(typeof(Atari)).Cast<Atari>().Select(a => a.transform).ToList();
 		var far = cats.First(c => c.position.x == -25);
 		var near = cats.First(c => c.position.x == 5);
 
-		GameObject.Find("Main Camera").transform.position = new Vector3(30, 0, -10);
+		camera.position = new Vector3(30, 0, -10);
 		Run("wait 0.1");
 		Assert.Equal(50, far.position.x);
 		Assert.Equal(5, near.position.x);

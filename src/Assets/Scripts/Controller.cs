@@ -1812,6 +1812,7 @@ public class Controller : MonoBehaviour {
             {
                 isOkFlag = false;
                 isWaitedFlag = false;
+                is_init = true;
                 game_flg = GAME_FLG.SELECT;
                 load_level_name = "Select";
             }
