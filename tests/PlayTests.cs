@@ -33,10 +33,10 @@ public class PlayTests : GameTest
 		data.stage_clear_flg[0] = 1;
 		ToSelect();
 		Play(1, "osakana");
-		Assert.Equal("Ｘ３", Ui("MenuList/Fish/Sprite - osakana_count").GetComponent<UILabel>().text);
+		Assert.Equal("Ｘ３", Text("MenuList/Fish/Sprite - osakana_count"));
 
 		Run("tap Fish", "wait 0.1");
-		Assert.Equal("Ｘ２", Ui("MenuList/Fish/Sprite - osakana_count").GetComponent<UILabel>().text);
+		Assert.Equal("Ｘ２", Text("MenuList/Fish/Sprite - osakana_count"));
 		Run("tap Fish", "tap Fish");
 		Assert.Equal(101, data.stage_clear_flg[0]);
 		Assert.True(data.fish_score[0] < 60);

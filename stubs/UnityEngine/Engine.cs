@@ -73,10 +73,11 @@ namespace UnityEngine
 		internal static void LoadLevel(string name)
 		{
 			foreach (var go in roots.ToList()) if (!go.keep) DestroyTree(go);
+			var kept = roots.ToList();
 			loading = true;
 			try { SceneBuilder?.Invoke(name); }
 			finally { loading = false; }
-			foreach (var go in roots.ToList()) Awaken(go);
+			foreach (var go in roots.Except(kept).ToList()) Awaken(go);
 		}
 
 		internal static IEnumerable<GameObject> SceneObjects(bool inactiveToo)

@@ -339,12 +339,13 @@ namespace UnityEngine
 			{
 				Vector3 pos = position, scale = lossyScale;
 				Quaternion rot = rotation;
+				bool was = gameObject.activeInHierarchy;
 				SetParentRaw(value);
 				var ps = value == null ? Vector3.one : value.lossyScale;
 				position = pos;
 				rotation = rot;
 				localScale = new Vector3(scale.x / ps.x, scale.y / ps.y, scale.z / ps.z);
-				if (gameObject.activeInHierarchy) Engine.Awaken(gameObject);
+				if (!was) Engine.Awaken(gameObject);
 			}
 		}
 
