@@ -31,6 +31,7 @@ namespace UnityEngine
 			assets.Clear();
 			frame = 0;
 			Time.time = 0;
+			DeltaTime = 1f / 30f;
 			PlayerPrefs.values = null;
 			Input.Clear();
 			QuitRequested = false;

@@ -25,7 +25,7 @@ namespace UnityEngine
 		public static implicit operator bool(Object o) { return Alive(o); }
 		public static bool operator ==(Object a, Object b) { return Alive(a) || Alive(b) ? ReferenceEquals(a, b) : true; }
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
-		public override bool Equals(object o) { return o is Object other ? this == other : o == null && !Alive(this); }
+		public override bool Equals(object o) { return ReferenceEquals(this, o) || o == null && destroyed; }
 		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name; }
 
