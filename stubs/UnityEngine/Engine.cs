@@ -87,7 +87,16 @@ namespace UnityEngine
 				foreach (var go in Tree(root, inactiveToo)) yield return go;
 		}
 
-		static IEnumerable<GameObject> Tree(GameObject go, bool inactiveToo)
+		// those of the objects that are of the type, in an array of that type, as Unity returns them
+		internal static Object[] ArrayOf(Type type, IEnumerable<Object> objects)
+		{
+			var found = objects.Where(type.IsInstanceOfType).ToArray();
+			var array = Array.CreateInstance(type, found.Length);
+			Array.Copy(found, array, found.Length);
+			return (Object[])array;
+		}
+
+		internal static IEnumerable<GameObject> Tree(GameObject go, bool inactiveToo)
 		{
 			if (go.destroyed || !inactiveToo && !go.active) yield break;
 			yield return go;
@@ -201,22 +210,15 @@ namespace UnityEngine
 
 		public static Object[] LoadAll(string path, Type type)
 		{
-			var found = Engine.assets.Where(a => a.Key.StartsWith(path + "/") && type.IsInstanceOfType(a.Value)).Select(a => a.Value).ToArray();
-			var array = Array.CreateInstance(type, found.Length);
-			Array.Copy(found, array, found.Length);
-			return (Object[])array;
+			return Engine.ArrayOf(type, Engine.assets.Where(a => a.Key.StartsWith(path + "/")).Select(a => a.Value));
 		}
 		public static T[] LoadAll<T>(string path) where T : Object { return (T[])LoadAll(path, typeof(T)); }
 
 		// the objects of the scene, inactive ones too, and the assets
 		public static Object[] FindObjectsOfTypeAll(Type type)
 		{
-			var all = Engine.SceneObjects(true).Concat(Engine.assets.Values.OfType<GameObject>().SelectMany(a => a.transform.GetComponentsInTree<Transform>().Select(t => t.gameObject)))
-				.SelectMany(go => go.components.Cast<Object>().Prepend(go)).Concat(Engine.assets.Values.Where(a => !(a is GameObject)))
-				.Where(type.IsInstanceOfType).ToArray();
-			var array = Array.CreateInstance(type, all.Length);
-			Array.Copy(all, array, all.Length);
-			return (Object[])array;
+			var objects = Engine.SceneObjects(true).Concat(Engine.assets.Values.OfType<GameObject>().SelectMany(a => Engine.Tree(a, true)));
+			return Engine.ArrayOf(type, objects.SelectMany(go => go.components.Cast<Object>().Prepend(go)).Concat(Engine.assets.Values.Where(a => !(a is GameObject))));
 		}
 	}
 

@@ -79,7 +79,8 @@ namespace UnityEngine
 			return copy;
 		}
 
-		// The component's own fields (not the engine's) are copied; references inside the copied tree point at the copies.
+		// The component's fields are copied, not the engine's state of a script; references inside the
+		// copied tree point at the copies.
 		static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
 		{
 			if (from is Transform t)
@@ -89,25 +90,18 @@ namespace UnityEngine
 				return;
 			}
 			if (from is Behaviour b) ((Behaviour)to).enabledField = b.enabledField;
-			for (var type = from.GetType(); type.Assembly != typeof(Object).Assembly || type.Namespace != "UnityEngine"; type = type.BaseType)
+			for (var type = from.GetType(); type != typeof(MonoBehaviour) && type != typeof(Behaviour) && type != typeof(Component); type = type.BaseType)
 				foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					var v = f.GetValue(from);
 					if (v is Object o && map.TryGetValue(o, out var mapped)) v = mapped;
 					f.SetValue(to, v);
 				}
-			for (var type = from.GetType(); type.Namespace == "UnityEngine" && type != typeof(Component); type = type.BaseType)
-				if (type != typeof(Behaviour) && type != typeof(MonoBehaviour))
-					foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-						f.SetValue(to, f.GetValue(from));
 		}
 
 		public static Object[] FindObjectsOfType(Type type)
 		{
-			var found = Engine.SceneObjects(false).SelectMany(go => go.components).Where(c => type.IsInstanceOfType(c)).ToArray();
-			var array = Array.CreateInstance(type, found.Length);
-			Array.Copy(found, array, found.Length);
-			return (Object[])array;
+			return Engine.ArrayOf(type, Engine.SceneObjects(false).SelectMany(go => go.components));
 		}
 
 		public static void DontDestroyOnLoad(Object target)
