@@ -52,6 +52,10 @@ public class ControllerTests : GameTest
 		Assert.Contains("i-mobile: fullscreen ad shown (IMOBILE_OFFER_SPOT_ID)", output.ToString());
 		Assert.True(game.isWaitedFlag);
 		Run("wait 5.5");
+		Assert.Equal(Controller.GAME_FLG.RESULT_0, game.game_flg);
+		Run("click Sprite - btn_Ok", "wait 5.5");
+		Assert.Contains("AdMob: banner at Top removed", output.ToString());
+		Assert.Empty(game.result_obj);
 		Assert.Equal(Controller.GAME_FLG.SELECT, game.game_flg);
 		Assert.True(Shown("stagePanel/Stage02/ibtn_StageButton_0201"));
 	}

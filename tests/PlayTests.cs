@@ -60,7 +60,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void Ranking_takes_the_time_at_its_place_and_the_typed_name_there()
+	public void Ranking_takes_the_time_at_its_place_and_the_typed_name_there_after_a_skipped_clear()
 	{
 		ToTitle();
 		data.ranking_score = new float[] { 0, 0, 500, 600, 700, 800, 900 };
@@ -71,8 +71,9 @@ public class PlayTests : GameTest
 		Assert.Equal(new float[] { 500, 600, 700, 800 }, data.ranking_score.Skip(3));
 		Assert.Equal("にゃんこう@", data.ranking_name[3]);
 
-		Run("wait 5.5");
+		Run("wait 2.6", "tap 0 0", "wait 0.1");
 		Assert.Equal("３", Text("RankingHisorePanel/Ranking"));
+		Assert.Equal("００：０１", Text("RankingHisorePanel/ClearTime"));
 		Run("type MIKE", "click Sprite - btn_Ok", "wait 1");
 		Assert.Equal("MIKE", PlayerPrefs.GetString("ranking_name2"));
 		Run("wait 1");
@@ -125,6 +126,8 @@ public class PlayTests : GameTest
 		Run("click ibtn_StageSelectButton", "click Sprite - btn_OK", "wait 1");
 		Assert.Equal(Controller.GAME_FLG.SELECT, game.game_flg);
 		Assert.Equal(0, data.stage_clear_flg[0]);
+		ToTitle();
+		Assert.Equal(0, data.stage_clear_flg[0]);
 	}
 
 	[Fact]
@@ -164,6 +167,26 @@ public class PlayTests : GameTest
 		Assert.Equal(Controller.GAME_FLG.SELECT, game.game_flg);
 		Assert.True(Shown("stagePanel"));
 		Assert.Empty(game.result_obj);
+	}
+
+	[Fact]
+	public void Nekomata_mode_keeps_the_best_in_whole_seconds_and_only_a_faster_second_is_a_new_record()
+	{
+		FirstSelect();
+		Play(1, "nekomata");
+		Run("wait 0.5", "tap Atari_0", "wait 8", "click Sprite - btn_Ok", "wait 2");
+		Assert.Equal(1, data.stage_score[0]);
+
+		Play(1, "nekomata");
+		Run("wait 1.2", "tap Atari_0", "wait 8");
+		Assert.Equal(1, data.stage_score[0]);
+		Assert.False(Shown("Sprite - NEW RECORD"));
+
+		Run("click Sprite - btn_Ok", "wait 2");
+		Play(1, "nekomata");
+		Run("tap Atari_0", "wait 8");
+		Assert.Equal(0, data.stage_score[0]);
+		Assert.True(Shown("Sprite - NEW RECORD"));
 	}
 
 	[Fact]

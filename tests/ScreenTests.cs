@@ -108,7 +108,7 @@ public class ScreenTests : GameTest
 	public void Star_lights_one_two_or_three_stars_by_the_clear_flags()
 	{
 		ToTitle();
-		int[] flags = { 10, 101, 111, 0 };
+		int[] flags = { 10, 110, 111, 0 };
 		for (int i = 0; i < flags.Length; i++)
 		{
 			data.stage_clear_flg[i] = flags[i];

@@ -31,6 +31,7 @@ public class Star : MonoBehaviour {
 			break;
 		case 11:
 		case 101:
+		case 110:
 			star[0].GetComponent<UISprite>().spriteName = "star_able";
 			star[1].GetComponent<UISprite>().spriteName = "star_able";
 			break;

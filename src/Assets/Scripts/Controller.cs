@@ -1308,6 +1308,7 @@ public class Controller : MonoBehaviour {
                         if (stage_no != 90)
                         {
                             data.stage_clear_flg[stage_no - 1] = stageClearFlgStore;//⭐︎の取りこぼし
+                            data.Save();
                         }
                         load_level_name = "Select";
                         return;
@@ -1365,7 +1366,7 @@ public class Controller : MonoBehaviour {
                                 int itime = (int)play_time;
                                 if (itime < data.stage_score[stage_no - 1])
                                 {
-                                    data.stage_score[stage_no - 1] = play_time;
+                                    data.stage_score[stage_no - 1] = itime;
                                     if ((data.stage_clear_flg[stage_no - 1] % 10) > 0)
                                     {
                                         is_newrecord = true;
@@ -1635,15 +1636,8 @@ public class Controller : MonoBehaviour {
             //タップで演出をスキップ
             if (anime_flg > 2 && anime_flg < 10 && Input.GetButtonUp("Fire1"))
             {
-                if (rank < SaveData.MAX_RANKING)
-                {
-                    ui_center.transform.FindChild("RankingHisorePanel").gameObject.SetActive(true);
-                    anime_flg = 10;
-                }
-                else
-                {
-                    anime_flg = 99;
-                }
+                anime_flg = 5;
+                anime_timer = 2.0f;
             }
         }
     }
@@ -1805,14 +1799,13 @@ public class Controller : MonoBehaviour {
                 }
             }
         }
-        if (isWaitedFlag)
+        if (isWaitedFlag && isOkFlag)
         {
             adPopUpOverTime -= Time.deltaTime;
             if (adPopUpOverTime <= 0.0f)
             {
                 isOkFlag = false;
                 isWaitedFlag = false;
-                is_init = true;
                 game_flg = GAME_FLG.SELECT;
                 load_level_name = "Select";
             }
