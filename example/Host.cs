@@ -93,6 +93,7 @@ public class Host
 				case "click": Click(arg); break;
 				case "touch": Input.touches.Add(new Touch { phase = TouchPhase.Began }); Frame(); break;
 				case "tap": Tap(arg); break;
+				case "drag": Drag(arg); break;
 				case "type":
 					var input = (UIInput)Object.FindObjectsOfType(typeof(UIInput)).FirstOrDefault();
 					if (input != null) input.value = arg; else Console.WriteLine("no input to type in");
@@ -133,15 +134,43 @@ public class Host
 		else { Console.WriteLine("nothing to tap named " + arg); return; }
 		var main = Controller.getInstance().main;
 		var camera = main ? main.camera : Camera.main;
-		Input.mousePosition = camera.WorldToScreenPoint(world);
+		var point = camera.WorldToScreenPoint(world);
+		if (xy.Length != 2 && (point.x < 0 || point.x > Screen.width || point.y < 0 || point.y > Screen.height))
+		{
+			Console.WriteLine(arg + " is not on the screen");
+			return;
+		}
+		Input.mousePosition = point;
 		Input.buttonsDown.Add("Fire1");
 		Frame();
 		Input.buttonsUp.Add("Fire1");
 		Frame();
 	}
 
+	// a finger down at the screen's centre, moved by DX DY pixels over five frames, then lifted
+	void Drag(string arg)
+	{
+		var d = arg.Split(' ');
+		if (d.Length != 2 || !float.TryParse(d[0], NumberStyles.Float, CultureInfo.InvariantCulture, out var dx) || !float.TryParse(d[1], NumberStyles.Float, CultureInfo.InvariantCulture, out var dy))
+		{
+			Console.WriteLine("drag needs DX DY");
+			return;
+		}
+		var centre = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
+		Input.mousePosition = centre;
+		Input.buttonsDown.Add("Fire1");
+		Frame();
+		for (int i = 1; i <= 5; i++)
+		{
+			Input.mousePosition = centre + new Vector3(dx, dy, 0) * (i / 5f);
+			Frame();
+		}
+		Input.buttonsUp.Add("Fire1");
+		Frame();
+	}
+
 	// what a tap in the field hits first: an object of that name with a 2D collider
-	static GameObject Target(string name)
+	public static GameObject Target(string name)
 	{
 		var hit = Object.FindObjectsOfType(typeof(Collider2D)).Cast<Collider2D>().FirstOrDefault(c => c.enabled && c.name == name);
 		return hit ? hit.gameObject : GameObject.Find(name);
@@ -287,7 +316,7 @@ public class Host
 			{
 				var cat = Prefab("Prefabs/stage/" + stage + "/Atari/Cat" + i, typeof(tk2dSprite), typeof(MeshRenderer), typeof(Atari));
 				cat.GetComponent<tk2dSprite>().spriteId = 2 * i;
-				cat.transform.position = new Vector3(-25 + 10 * i, i % 2 == 0 ? 10 : -10, 0);
+				cat.transform.position = new Vector3(-28 + 2 * (i % 3), i < 3 ? -28 : -24, 0);
 			}
 			for (int i = 0; i < 3; i++)
 			{

@@ -46,7 +46,9 @@ public class ControllerTests : GameTest
 		new MyAdColony().ShowVideo();
 		Assert.Equal("４", Text("HintPanel/hint/Label"));
 
-		Run("click Sprite - btn_NO", "tap Atari_0", "wait 8");
+		Run("click Sprite - btn_NO");
+		Find("Atari_0");
+		Run("wait 8");
 		Assert.Contains("AdMob: banner shown at Top", output.ToString());
 		Run("click Sprite - btn_OtherApp");
 		Assert.Contains("i-mobile: fullscreen ad shown (IMOBILE_OFFER_SPOT_ID)", output.ToString());

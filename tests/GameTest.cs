@@ -44,6 +44,26 @@ public abstract class GameTest : IDisposable
 		Run("click ibtn_StageButton_" + stage.ToString("00") + "01", "click Sprite - btn_" + mode, "wait 8", "touch", "wait 2");
 	}
 
+	// a drag that brings NAME to the screen's centre, as far as the field's edge lets it; none where the
+	// view is so near that the drag would count as a tap
+	protected void Seek(string name)
+	{
+		var camera = game.main.camera;
+		var offset = (Host.Target(name).transform.position - camera.transform.position) * (Screen.height / (2 * camera.orthographicSize));
+		if (Math.Sqrt(offset.x * offset.x + offset.y * offset.y) >= Screen.width * 0.1f)
+			Run(FormattableString.Invariant($"drag {-offset.x} {-offset.y}"));
+	}
+
+	// a player's find: the view panned to each cat in turn, then a tap on it
+	protected void Find(params string[] names)
+	{
+		foreach (var name in names)
+		{
+			Seek(name);
+			Run("tap " + name);
+		}
+	}
+
 	// an object under the screen's centre, inactive ones too
 	protected static GameObject Ui(string path)
 	{

@@ -5,7 +5,7 @@ using Xunit;
 public class PlayTests : GameTest
 {
 	[Fact]
-	public void J09_nekomata_mode_counts_both_cats_and_opens_the_next_stage()
+	public void J09_nekomata_mode_pans_with_the_finger_counts_both_cats_and_opens_the_next_stage()
 	{
 		FirstSelect();
 		Run("click ibtn_StageButton_0101", "click Sprite - btn_nekomata", "wait 8");
@@ -15,11 +15,19 @@ public class PlayTests : GameTest
 
 		Run("touch", "wait 2");
 		Assert.False(game.is_lock);
-		var camera = GameObject.Find("Main Camera").transform.position;
-		Assert.True(camera.y != 0 && Mathf.Clamp(camera.x, -27.5f, 27.5f) == camera.x && camera.z == -10);
+		var camera = GameObject.Find("Main Camera").transform;
+		Assert.True(camera.position.y != 0 && Mathf.Clamp(camera.position.x, -27.5f, 27.5f) == camera.position.x && camera.position.z == -10);
+		Run("drag -4000 0", "tap Atari_1");
+		Assert.Contains("Atari_1 is not on the screen", output.ToString());
+		Seek("Atari_1");
+		var centred = camera.position;
+		Run("drag -100 0");
+		// the ground follows the finger, which is lifted over the cat, but a finger that moved is no tap
+		Assert.True(Vector3.Distance(centred + new Vector3(100 * 14f / 854, 0, 0), camera.position) < 1e-3f);
+		Assert.Equal(0, data.stage_clear_flg[0]);
 		Run("tap Atari_1");
 		Assert.Equal(10, data.stage_clear_flg[0]);
-		Run("tap Atari_0");
+		Find("Atari_0");
 		Assert.Equal(11, data.stage_clear_flg[0]);
 		Assert.Equal(0, data.stage_lock_flg[1]);
 		Assert.True(data.stage_score[0] < 60);
@@ -35,9 +43,10 @@ public class PlayTests : GameTest
 		Play(1, "osakana");
 		Assert.Equal("Ｘ３", Text("MenuList/Fish/Sprite - osakana_count"));
 
-		Run("tap Fish", "wait 0.1");
+		Find("Fish");
+		Run("wait 0.1");
 		Assert.Equal("Ｘ２", Text("MenuList/Fish/Sprite - osakana_count"));
-		Run("tap Fish", "tap Fish");
+		Find("Fish", "Fish");
 		Assert.Equal(101, data.stage_clear_flg[0]);
 		Assert.True(data.fish_score[0] < 60);
 		Assert.Equal(Controller.GAME_FLG.CLEAR, game.game_flg);
@@ -49,11 +58,11 @@ public class PlayTests : GameTest
 		FirstSelect();
 		Run("click ibtn_RankingButton01", "wait 0.1", "click Sprite - btn_nekomata", "wait 9", "touch", "wait 2", "wait 1");
 		Assert.Equal("００：０１", Text("MenuList/ranking_timer"));
-		for (int i = 0; i < 4; i++) Run("tap Atari_" + i);
+		Find("Atari_0", "Atari_1", "Atari_2", "Atari_3");
 		Run("wait 0.1");
 		Assert.Equal("Ｘ１", Text("MenuList/Fish/Sprite - osakana_count"));
 
-		Run("tap Atari_4");
+		Find("Atari_4");
 		Assert.Equal(Controller.GAME_FLG.CLEAR, game.game_flg);
 		Assert.True(data.ranking_score[0] < 60);
 		Assert.Equal("ねこまた@", data.ranking_name[1]);
@@ -66,14 +75,14 @@ public class PlayTests : GameTest
 		data.ranking_score = new float[] { 0, 0, 500, 600, 700, 800, 900 };
 		ToSelect();
 		Run("click ibtn_RankingButton01", "wait 0.1", "click Sprite - btn_nekomata", "wait 9", "touch", "wait 2");
-		for (int i = 0; i < 5; i++) Run("tap Atari_" + i);
+		Find("Atari_0", "Atari_1", "Atari_2", "Atari_3", "Atari_4");
 		Assert.True(data.ranking_score[2] < 500);
 		Assert.Equal(new float[] { 500, 600, 700, 800 }, data.ranking_score.Skip(3));
 		Assert.Equal("にゃんこう@", data.ranking_name[3]);
 
 		Run("wait 2.6", "tap 0 0", "wait 0.1");
 		Assert.Equal("３", Text("RankingHisorePanel/Ranking"));
-		Assert.Equal("００：０１", Text("RankingHisorePanel/ClearTime"));
+		Assert.Equal(game.delegateString("00:" + data.ranking_score[2].ToString("00"), 5), Text("RankingHisorePanel/ClearTime"));
 		Run("type MIKE", "click Sprite - btn_Ok", "wait 1");
 		Assert.Equal("MIKE", PlayerPrefs.GetString("ranking_name2"));
 		Run("wait 1");
@@ -117,7 +126,7 @@ public class PlayTests : GameTest
 		Run("click ibtn_BackButton");
 		Assert.False(Shown("MenuPanel"));
 
-		Run("tap Atari_1");
+		Find("Atari_1");
 		Assert.Equal(10, data.stage_clear_flg[0]);
 		Run("click Sprite - btn_MENU", "click ibtn_StageSelectButton");
 		Assert.True(Shown("KakuninPanel"));
@@ -136,7 +145,8 @@ public class PlayTests : GameTest
 		FirstSelect();
 		Play(1, "nekomata");
 		var cat = GameObject.Find("Atari_0").transform.position;
-		Run("tap Atari_0", "wait 1.2");
+		Find("Atari_0");
+		Run("wait 1.2");
 		var camera = GameObject.Find("Main Camera");
 		Assert.True(Vector3.Distance(camera.transform.position, cat + Vector3.back) < 0.01f);
 		Assert.Equal(4, camera.GetComponent<Camera>().orthographicSize);
@@ -152,10 +162,12 @@ public class PlayTests : GameTest
 	{
 		FirstSelect();
 		Play(1, "nekomata");
-		Run("tap Atari_1", "tap Atari_0", "wait 8");
+		Run("wait 0.4");
+		Find("Atari_1", "Atari_0");
+		Run("wait 8");
 		Assert.True(Shown("Star/Sprite - Star_enable_02") && Shown("NyankoPanel"));
 		Assert.Equal("ねこまっする", Text("NyankoPanel/henneko_name"));
-		Assert.Equal("００：００", Text("Time/ClearTime"));
+		Assert.Equal("００：０１", Text("Time/ClearTime"));
 		Assert.True(game.result_obj.Count == 2 && game.result_obj.All(cat => cat.activeSelf));
 
 		Run("click Sprite - btn_pubReview", "click Sprite - btn_pubShare");
@@ -174,18 +186,24 @@ public class PlayTests : GameTest
 	{
 		FirstSelect();
 		Play(1, "nekomata");
-		Run("wait 0.5", "tap Atari_0", "wait 8", "click Sprite - btn_Ok", "wait 2");
-		Assert.Equal(1, data.stage_score[0]);
+		Run("wait 1.35");
+		Find("Atari_0");
+		Run("wait 8", "click Sprite - btn_Ok", "wait 2");
+		Assert.Equal(2, data.stage_score[0]);
 
 		Play(1, "nekomata");
-		Run("wait 1.2", "tap Atari_0", "wait 8");
-		Assert.Equal(1, data.stage_score[0]);
+		Run("wait 1.9");
+		Find("Atari_0");
+		Run("wait 8");
+		Assert.Equal(2, data.stage_score[0]);
 		Assert.False(Shown("Sprite - NEW RECORD"));
 
 		Run("click Sprite - btn_Ok", "wait 2");
 		Play(1, "nekomata");
-		Run("tap Atari_0", "wait 8");
-		Assert.Equal(0, data.stage_score[0]);
+		Run("wait 0.6");
+		Find("Atari_0");
+		Run("wait 8");
+		Assert.Equal(1, data.stage_score[0]);
 		Assert.True(Shown("Sprite - NEW RECORD"));
 	}
 
@@ -197,7 +215,8 @@ public class PlayTests : GameTest
 		Engine.DeltaTime = 1000;
 		Run("wait 0.2");
 		Engine.DeltaTime = 1f / 30;
-		Run("tap Atari_0", "wait 7");
+		Find("Atari_0");
+		Run("wait 7");
 		Assert.Equal("９９：５９", Text("Time/ClearTime"));
 	}
 
@@ -208,7 +227,8 @@ public class PlayTests : GameTest
 		for (int i = 0; i < 6; i++) { data.stage_clear_flg[i] = i < 5 ? 111 : 0; data.stage_lock_flg[i] = 0; }
 		ToSelect();
 		Play(6, "nekomata");
-		Run("tap Atari_0", "wait 8", "click Sprite - btn_Ok", "wait 2");
+		Find("Atari_0");
+		Run("wait 8", "click Sprite - btn_Ok", "wait 2");
 		Assert.Equal(1, data.stage_lock_flg[6]);
 		Assert.True(Shown("MessagePanel"));
 

@@ -19,7 +19,7 @@ public class SaveDataTests : GameTest
 		Run("click Sprite - btn_howtoOK", "click Stage1Back", "click ibtn_MenuButton01", "click ibtn_FacebookButton", "click Sprite - btn_line", "wait 2.1",
 			"click Sprite - btn_Close", "click ibtn_RankingButton01", "wait 0.1", "click Sprite - btn_back");
 		Play(1, "nekomata");
-		Run("tap Atari_1", "tap Atari_0");
+		Find("Atari_1", "Atari_0");
 		string saved = Snapshot();
 		Assert.Equal(1, data.koukoku_cnt);
 		Assert.Equal(1, data.play_cnt);

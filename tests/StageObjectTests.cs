@@ -1,29 +1,27 @@
 using System.Collections.Generic;
 using System.Linq;
-using MayaToolKit;
 using UnityEngine;
 using Xunit;
 
 public class StageObjectTests : GameTest
 {
 	[Fact]
-	public void J18_endless_stage_moves_what_falls_half_a_field_behind_to_the_other_side()
+	public void J18_the_pan_stops_at_the_field_edge_but_on_the_endless_stage_10_what_falls_half_a_field_behind_goes_round()
 	{
 		ToTitle();
 		data.stage_lock_flg[9] = 0;
 		ToSelect();
-		Play(10, "nekomata");
+		Play(1, "nekomata");
 		var camera = GameObject.Find("Main Camera").transform;
-		camera.position = new Vector3(0, 0, -10);
-		Run("wait 0.1");
-		var cats = Object.FindObjectsOfType(typeof(Atari)).Cast<Atari>().Select(a => a.transform).ToList();
-		var far = cats.First(c => c.position.x == -25);
-		var near = cats.First(c => c.position.x == 5);
+		Run("drag -4000 4000");
+		Assert.Equal(new Vector3(27.5f, -27.5f, -10), camera.position);
 
-		camera.position = new Vector3(30, 0, -10);
-		Run("wait 0.1");
-		Assert.Equal(50, far.position.x);
-		Assert.Equal(5, near.position.x);
+		Run("click Sprite - btn_MENU", "click ibtn_StageSelectButton", "click Sprite - btn_OK", "wait 1");
+		Play(10, "nekomata");
+		camera = GameObject.Find("Main Camera").transform;
+		Run("drag -4000 0");
+		Assert.True(camera.position.x > 37.5f);
+		Assert.All(Object.FindObjectsOfType(typeof(Atari)).Cast<Atari>(), cat => Assert.InRange(cat.transform.position.x - camera.position.x, -37.5f, 37.5f));
 	}
 
 	class Probe : Objectbase
@@ -91,13 +89,5 @@ public class StageObjectTests : GameTest
 			for (int i = 0; i < sprites.Count; i++) seen[i].Add(sprites[i].spriteId);
 		}
 		for (int i = 0; i < sprites.Count; i++) Assert.Equal(new[] { 10 * i, 10 * i + 1 }, seen[i].OrderBy(id => id));
-	}
-
-	[Fact]
-	public void MayaCamera_keeps_a_position_the_margin_inside_the_field()
-	{
-		var camera = new GameObject("Main Camera").AddComponent<MayaCamera>();
-		Assert.Equal(new Vector3(27.5f, -27.5f, -10), camera.checkArea(new Vector3(100, -50, -10), 10));
-		Assert.Equal(new Vector3(5, -3, -10), camera.checkArea(new Vector3(5, -3, -10), 10));
 	}
 }

@@ -34,6 +34,7 @@ namespace UnityEngine
 			DeltaTime = 1f / 30f;
 			PlayerPrefs.values = null;
 			Input.Clear();
+			Input.held.Clear();
 			QuitRequested = false;
 			UnityEngine.Advertisements.Advertisement.isInitialized = false;
 			AdColony.Reset();
@@ -198,7 +199,6 @@ namespace UnityEngine
 	public static class Random
 	{
 		static System.Random rng = new System.Random();
-		public static int seed { set { rng = new System.Random(value); } }
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
 		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
 	}
@@ -270,8 +270,12 @@ namespace UnityEngine
 		public static Touch GetTouch(int index) { return touches[index]; }
 		public static bool GetButtonDown(string buttonName) { return buttonsDown.Contains(buttonName); }
 		public static bool GetButtonUp(string buttonName) { return buttonsUp.Contains(buttonName); }
+		// held from the frame of its down to the frame before its up
+		public static bool GetButton(string buttonName) { return (held.Contains(buttonName) || GetButtonDown(buttonName)) && !GetButtonUp(buttonName); }
 		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
 
-		internal static void Clear() { touches.Clear(); buttonsDown.Clear(); buttonsUp.Clear(); keys.Clear(); }
+		internal static readonly HashSet<string> held = new HashSet<string>();
+
+		internal static void Clear() { held.UnionWith(buttonsDown); held.ExceptWith(buttonsUp); touches.Clear(); buttonsDown.Clear(); buttonsUp.Clear(); keys.Clear(); }
 	}
 }
