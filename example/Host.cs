@@ -123,19 +123,30 @@ public class Host
 		Frame();
 	}
 
+	// two numbers "X Y"
+	static bool TryXY(string arg, out Vector3 xy)
+	{
+		var parts = arg.Split(' ');
+		xy = default;
+		if (parts.Length != 2 || !float.TryParse(parts[0], NumberStyles.Float, CultureInfo.InvariantCulture, out var x)
+			|| !float.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out var y)) return false;
+		xy = new Vector3(x, y, 0);
+		return true;
+	}
+
 	void Tap(string arg)
 	{
-		var xy = arg.Split(' ');
-		Vector3 world;
-		if (xy.Length == 2 && float.TryParse(xy[0], NumberStyles.Float, CultureInfo.InvariantCulture, out var x) && float.TryParse(xy[1], NumberStyles.Float, CultureInfo.InvariantCulture, out var y))
-			world = new Vector3(x, y, 0);
-		else if (Target(arg) is GameObject target)
+		bool byName = !TryXY(arg, out var world);
+		if (byName)
+		{
+			var target = Target(arg);
+			if (target == null) { Console.WriteLine("nothing to tap named " + arg); return; }
 			world = target.transform.position;
-		else { Console.WriteLine("nothing to tap named " + arg); return; }
+		}
 		var main = Controller.getInstance().main;
 		var camera = main ? main.camera : Camera.main;
 		var point = camera.WorldToScreenPoint(world);
-		if (xy.Length != 2 && (point.x < 0 || point.x > Screen.width || point.y < 0 || point.y > Screen.height))
+		if (byName && (point.x < 0 || point.x > Screen.width || point.y < 0 || point.y > Screen.height))
 		{
 			Console.WriteLine(arg + " is not on the screen");
 			return;
@@ -150,8 +161,7 @@ public class Host
 	// a finger down at the screen's centre, moved by DX DY pixels over five frames, then lifted
 	void Drag(string arg)
 	{
-		var d = arg.Split(' ');
-		if (d.Length != 2 || !float.TryParse(d[0], NumberStyles.Float, CultureInfo.InvariantCulture, out var dx) || !float.TryParse(d[1], NumberStyles.Float, CultureInfo.InvariantCulture, out var dy))
+		if (!TryXY(arg, out var d))
 		{
 			Console.WriteLine("drag needs DX DY");
 			return;
@@ -162,7 +172,7 @@ public class Host
 		Frame();
 		for (int i = 1; i <= 5; i++)
 		{
-			Input.mousePosition = centre + new Vector3(dx, dy, 0) * (i / 5f);
+			Input.mousePosition = centre + d * (i / 5f);
 			Frame();
 		}
 		Input.buttonsUp.Add("Fire1");
