@@ -100,7 +100,10 @@ public class Host
 					Frame();
 					break;
 				case "back": Input.keys.Add(KeyCode.Escape); Frame(); break;
-				case "wait": for (int i = (int)Math.Round(float.Parse(arg, CultureInfo.InvariantCulture) * 30); i > 0; i--) Frame(); break;
+				case "wait":
+					if (!float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out var seconds)) Console.WriteLine("wait needs SECONDS");
+					else for (int i = (int)Math.Round(seconds * 30); i > 0; i--) Frame();
+					break;
 				case "look": Look(); break;
 				default: Console.WriteLine("unknown command: " + command); break;
 			}

@@ -63,15 +63,14 @@ public class ControllerTests : GameTest
 	}
 
 	[Fact]
-	public void J23_unity_ads_initialise_again_when_not_ready_and_inline_ads_keep_their_view()
+	public void J23_unity_ads_initialise_and_wait_for_a_video_and_inline_ads_keep_one_view()
 	{
 		Engine.Reset();
 		var ads = new GameObject("ads").AddComponent<MyUnityAds>();
 		ShowResult? result = null;
-		ads.ShowAd(r => result = r);
+		ads.StartCoroutine(ads.ShowAd(r => result = r));
 		Assert.Null(result);
-		Assert.True(Advertisement.isInitialized);
-		ads.ShowAd(r => result = r);
+		for (int frame = 0; frame < 90; frame++) Engine.Step();
 		Assert.Equal(ShowResult.Finished, result);
 
 		var inline = new IMobileInline("pid", "mid", "inline");
@@ -79,7 +78,11 @@ public class ControllerTests : GameTest
 		inline.Hide();
 		inline.showTop();
 		new IMobileIconTop("pid", "mid", "icons").Show(0, 0);
+		var rectangle = new IMobileInline("pid", "mid", "rectangle") { adType = IMobile.AdType.RECTANGLE };
+		rectangle.Show();
+		rectangle.Hide();
 		Assert.Contains("BANNER view 1 shown at CENTER TOP (inline)\ni-mobile: view 1 hidden\ni-mobile: view 1 shown", output.ToString().Replace("\r", ""));
 		Assert.Contains("ICON view 2 shown at 0,0 (icons)", output.ToString());
+		Assert.Contains("RECTANGLE view 3 shown at CENTER TOP (rectangle)\ni-mobile: view 3 hidden", output.ToString().Replace("\r", ""));
 	}
 }

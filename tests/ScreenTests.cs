@@ -13,7 +13,7 @@ public class ScreenTests : GameTest
 		Assert.Equal(Controller.GAME_FLG.TITLE, game.game_flg);
 		Assert.True(Shown("ImagePanel/img_title"));
 		Assert.True(Shown("SelectLanguagePanel"));
-		Assert.Contains("UnityAds: initialized", output.ToString());
+		Assert.Contains("UnityAds: initializing", output.ToString());
 		Assert.True(AdColony.IsVideoAvailable("YOUR_ADCOLONY_ZONE_ID"));
 	}
 

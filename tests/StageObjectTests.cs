@@ -81,13 +81,19 @@ public class StageObjectTests : GameTest
 			go.AddComponent(type);
 			return sprite;
 		}).ToList();
-		Run("wait 21");
+		Run("wait 0.034");
 		var seen = sprites.Select(s => new HashSet<int>()).ToList();
-		for (int frame = 0; frame < 10; frame++)
+		var blinks = new List<float>();
+		for (int frame = 0; frame < 23 * 30; frame++)
 		{
+			int before = sprites[2].spriteId;
 			Run("wait 0.034");
 			for (int i = 0; i < sprites.Count; i++) seen[i].Add(sprites[i].spriteId);
+			if (sprites[2].spriteId != before) blinks.Add(Time.time);
 		}
 		for (int i = 0; i < sprites.Count; i++) Assert.Equal(new[] { 10 * i, 10 * i + 1 }, seen[i].OrderBy(id => id));
+		// RundomAnime: 24 changes a tenth of a second apart, then a rest of half a second or more
+		Assert.True(blinks.Count >= 24 && blinks[23] - blinks[0] < 2.4f);
+		Assert.True(blinks.Count == 24 || blinks[24] - blinks[23] >= 0.5f);
 	}
 }

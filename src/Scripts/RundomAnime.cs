@@ -19,11 +19,11 @@ public class RundomAnime : MonoBehaviour {
 	
 	private IEnumerator Animation()
 	{
-		yield return new
-			WaitForSeconds(Random.Range(0.5f, 20.0f));
-		this.wait_time = 0.1f;
-		
 		while(true){
+			yield return new
+				WaitForSeconds(Random.Range(0.5f, 20.0f));
+			this.wait_time = 0.1f;
+			
 			for(int i = 0;i < 24; i++){
 				this.anime_cnt = (this.anime_cnt + 1)%2;
 				this.sprite.SetSprite(this.sprite_id + this.anime_cnt);

@@ -129,6 +129,7 @@ public class StartPanelSetting : MonoBehaviour {
 			if(_isNekomata == true){
 				nekomataNameObj.GetComponent<UILabel>().enabled = true;
 				nekomataNameObj.GetComponent<TweenScale>().to = new Vector3(1.2f,1.2f,1.2f);
+				nekomataNameObj.GetComponent<TweenScale>().enabled = true;
 			}
 			else{
 				hennekoNameObj.GetComponent<TweenScale>().to = new Vector3(1.0f,1.0f,1.0f);

@@ -1,4 +1,5 @@
-// Stand-in for Unity Ads (an ad service): initialising makes it ready; a video shown ends at once as
+// Stand-in for Unity Ads (an ad service): initialising, which the service does in the background, ends
+// a frame later, and a video is ready two seconds after it began; a video shown ends at once as
 // finished. No ad server is reached.
 using System;
 
@@ -13,15 +14,18 @@ namespace UnityEngine.Advertisements
 
 	public static class Advertisement
 	{
-		public static bool isInitialized { get; internal set; }
+		static float? startedAt;
+		public static bool isInitialized { get { return startedAt < Time.time; } }
 
 		public static void Initialize(string appId, bool testMode)
 		{
-			isInitialized = true;
-			Console.WriteLine("UnityAds: initialized (" + appId + ")");
+			if (startedAt == null) startedAt = Time.time;
+			Console.WriteLine("UnityAds: initializing (" + appId + ")");
 		}
 
-		public static bool IsReady() { return isInitialized; }
+		internal static void Reset() { startedAt = null; }
+
+		public static bool IsReady() { return startedAt + 2 < Time.time; }
 
 		public static void Show(string zoneId, ShowOptions options)
 		{

@@ -36,7 +36,7 @@ namespace UnityEngine
 			Input.Clear();
 			Input.held.Clear();
 			QuitRequested = false;
-			UnityEngine.Advertisements.Advertisement.isInitialized = false;
+			UnityEngine.Advertisements.Advertisement.Reset();
 			AdColony.Reset();
 			IMobileSdkAdsUnityPlugin.Reset();
 		}

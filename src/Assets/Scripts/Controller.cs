@@ -1982,7 +1982,7 @@ public class Controller : MonoBehaviour {
     {
         audio.volume = 0;
         GameObject.Find("GameMain").GetComponent<AudioSource>().volume = 0.0f;
-        mUnityAds.ShowAd(successedAppMovieFromGameMain);
+        StartCoroutine(mUnityAds.ShowAd(successedAppMovieFromGameMain));
     }
 
     void playAppMovie(int _unlockStageNo)
@@ -1992,7 +1992,7 @@ public class Controller : MonoBehaviour {
         {
             audio.volume = 0;
             GetComponent<AudioSource>().volume = 0;
-            mUnityAds.ShowAd(successedAppMovieFromStageSelect);
+            StartCoroutine(mUnityAds.ShowAd(successedAppMovieFromStageSelect));
         }
     }
 

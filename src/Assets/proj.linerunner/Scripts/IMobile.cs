@@ -114,14 +114,6 @@ namespace Belvonix.Ad
 
 				mAdViewId = IMobileSdkAdsUnityPlugin.show (
 					mSpotId,
-					IMobileSdkAdsUnityPlugin.AdType.BANNER,								//その画面で出すサイズ:320x50はBANNER
-					IMobileSdkAdsUnityPlugin.AdAlignPosition.CENTER,	//上下左右中央:中央
-					IMobileSdkAdsUnityPlugin.AdValignPosition.BOTTOM,	//上下左右中央の上:ボトム
-					true
-				);
-				
-				mAdViewId = IMobileSdkAdsUnityPlugin.show (
-					mSpotId,
 					(IMobileSdkAdsUnityPlugin.AdType)adType,								//その画面で出すサイズ
 					IMobileSdkAdsUnityPlugin.AdAlignPosition.CENTER,	//上下左右中央:中央
 					IMobileSdkAdsUnityPlugin.AdValignPosition.TOP			//上下左右中央の上:上

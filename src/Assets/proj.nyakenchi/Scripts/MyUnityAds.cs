@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Collections;
 using UnityEngine.Advertisements;
 
 /// <summary>
@@ -42,22 +43,23 @@ public class MyUnityAds : MonoBehaviour
 	/// <param name="_resultCallback">
 	/// 広告を見た後の処理
 	/// </param>
-	public void ShowAd(Action<ShowResult> _resultCallback) {
+	public IEnumerator ShowAd(Action<ShowResult> _resultCallback) {
 		float waitTime;
 
 		ShowOptions opt = new ShowOptions();
 		opt.resultCallback = _resultCallback;
 
+		for (int i = 0; i <= INITIALIZE_FAILED_LIMIT && !Advertisement.isInitialized; i++) {
+			Initialize (isTest);
+			yield return new WaitForSeconds (WAIT_TIME / INITIALIZE_FAILED_LIMIT);
+		}
 		if (Advertisement.isInitialized) {
 			for (waitTime = WAIT_TIME; waitTime >= 0; waitTime -= Time.deltaTime) {
 				if (Advertisement.IsReady()) {
 					Advertisement.Show (null, opt);
 					break;
 				}
-			}
-		} else {
-			for (int i = 0; i <= INITIALIZE_FAILED_LIMIT && !Advertisement.isInitialized; i++) {
-				Initialize (isTest);
+				yield return null;
 			}
 		}
 	}

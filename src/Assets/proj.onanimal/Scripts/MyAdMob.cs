@@ -11,6 +11,7 @@ namespace Belvonix.Ad
 	{
 		BannerView mBannerView;
 		InterstitialAd mInterstitial;
+		DgInterstitialAdClosed mInterstitialClosed;
 		
 		private MyAdMob () {}
 		
@@ -39,6 +40,7 @@ namespace Belvonix.Ad
 		// インタースティシャル広告
 		public MyAdMob(string adUnitId, DgInterstitialAdClosed iClosed) {
 			mInterstitial = new InterstitialAd (adUnitId);
+			mInterstitialClosed = iClosed;
 			// Called when an ad request has successfully loaded.
 			this.mInterstitial.AdLoaded += this.HandleAdLoaded;
 			// Called when an ad request failed to load.
@@ -140,6 +142,10 @@ namespace Belvonix.Ad
 			// 二重起動を防ぐ
 			if (mInterstitial != null) {
 				mInterstitial.Destroy ();
+				mInterstitial = null;
+			}
+			if (mInterstitialClosed != null) {
+				mInterstitialClosed ();
 			}
 		}
 
