@@ -101,7 +101,7 @@ public class Host
 					break;
 				case "back": Input.keys.Add(KeyCode.Escape); Frame(); break;
 				case "wait":
-					if (!float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out var seconds)) Console.WriteLine("wait needs SECONDS");
+					if (!TryNumber(arg, out var seconds)) Console.WriteLine("wait needs SECONDS");
 					else for (int i = (int)Math.Round(seconds * 30); i > 0; i--) Frame();
 					break;
 				case "look": Look(); break;
@@ -126,13 +126,17 @@ public class Host
 		Frame();
 	}
 
+	static bool TryNumber(string arg, out float number)
+	{
+		return float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out number);
+	}
+
 	// two numbers "X Y"
 	static bool TryXY(string arg, out Vector3 xy)
 	{
 		var parts = arg.Split(' ');
 		xy = default;
-		if (parts.Length != 2 || !float.TryParse(parts[0], NumberStyles.Float, CultureInfo.InvariantCulture, out var x)
-			|| !float.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out var y)) return false;
+		if (parts.Length != 2 || !TryNumber(parts[0], out var x) || !TryNumber(parts[1], out var y)) return false;
 		xy = new Vector3(x, y, 0);
 		return true;
 	}
