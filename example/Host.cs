@@ -152,6 +152,7 @@ public class Host
 		}
 		var main = Controller.getInstance().main;
 		var camera = main ? main.camera : Camera.main;
+		if (camera == null) { Console.WriteLine("no camera to tap through"); return; }
 		var point = camera.WorldToScreenPoint(world);
 		if (byName && (point.x < 0 || point.x > Screen.width || point.y < 0 || point.y > Screen.height))
 		{
