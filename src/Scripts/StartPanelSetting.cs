@@ -67,7 +67,7 @@ public class StartPanelSetting : MonoBehaviour {
 		
 		
 		startObj = GameObject.Find("UI Root (2D)/Camera/Center/MenuList/Start");
-		if(Controller.getInstance().data.system_language == 0){
+		if(Controller.getInstance().data.system_language == SaveData.LANGUAGE.JAPANESE){
 			startObj.GetComponent<UILabel>().text = ("はじめ！");
 		}
 		else{
@@ -76,7 +76,7 @@ public class StartPanelSetting : MonoBehaviour {
 		startTweenAlpha = startObj.GetComponents<TweenAlpha>();
 		
 		if(controller.game_type == 0){
-			if(Controller.getInstance().data.system_language == 0){
+			if(Controller.getInstance().data.system_language == SaveData.LANGUAGE.JAPANESE){
 				nekomataNameObj.GetComponent<UILabel>().text = ( "ねこまた" );
 				hennekoNameObj.GetComponent<UILabel>().text = ( HENNEKO_NAME_J[(controller.stage_no-1)] );
 			}
@@ -86,7 +86,7 @@ public class StartPanelSetting : MonoBehaviour {
 			}
 		}
 		else if(controller.game_type == 2){
-			if(Controller.getInstance().data.system_language == 0){
+			if(Controller.getInstance().data.system_language == SaveData.LANGUAGE.JAPANESE){
 				nekomataNameObj.GetComponent<UILabel>().text = ( "ねこまたＸ５" );
 			}
 			else{

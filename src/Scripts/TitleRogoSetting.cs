@@ -18,7 +18,7 @@ public class TitleRogoSetting : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if(controller.data.system_language == 0){
+		if(controller.data.system_language == SaveData.LANGUAGE.JAPANESE){
 			foreach(GameObject rogo in rogoObject){
 				Texture tex = Resources.Load("UIs/img_rogo_Japanese") as Texture;
 				

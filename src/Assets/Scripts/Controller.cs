@@ -373,7 +373,7 @@ public class Controller : MonoBehaviour {
 
             GameObject panel = GameObject.Find("UI Root (2D)/Camera/Center/CreditPanel");
 
-            if ((int)data.system_language == 0)
+            if (data.system_language == SaveData.LANGUAGE.JAPANESE)
             {
                 panel.transform.Find("TopLabel1").GetComponent<UILabel>().text = "ねこさがし";
                 panel.transform.Find("TopLabel2").GetComponent<UILabel>().fontSize = 50;
@@ -640,7 +640,7 @@ public class Controller : MonoBehaviour {
             {
                 string uraText;
                 string thetext;
-                if ((int)data.system_language == 0)
+                if (data.system_language == SaveData.LANGUAGE.JAPANESE)
                 {
                     uraText = string.Empty;
                     thetext = "大量のねこの中から尻尾が二本の「ねこまた」を探す「ねこ、探してます」っていうゲームが超ムズい！\nでも謎の中毒性があってクセになる…。\n無料で遊べて暇つぶしにもピッタリだから、やってみてね！\n";
@@ -872,7 +872,7 @@ public class Controller : MonoBehaviour {
             }
             ui_center.transform.FindChild("PopUpPanel").gameObject.SetActive(true);
             GameObject.Find("Sprite - stage_icon").GetComponent<UISprite>().spriteName = "stage" + stage_no.ToString() + "_button";
-            if ((int)data.system_language == 0)
+            if (data.system_language == SaveData.LANGUAGE.JAPANESE)
             {
                 GameObject.Find("Sprite - StageNo").GetComponent<UILabel>().text = delegateString("ステージ" + stage_no, 6);
                 GameObject.Find("Sprite - StageName").GetComponent<UILabel>().text = stage_name[stage_no - 1];
@@ -1089,7 +1089,7 @@ public class Controller : MonoBehaviour {
             rank = 99;
             if (game_type == 1)
             {
-                if ((int)data.system_language == 0)
+                if (data.system_language == SaveData.LANGUAGE.JAPANESE)
                 {
                     GameObject.Find("Found").GetComponent<UILabel>().text = delegateString("ステージ" + stage_no, 6);
                     GameObject.Find("Found2").GetComponent<UILabel>().text = "[4080ff]" + delegateString(main.fish_obj.Count.ToString() + "ひき", 3) + "の[ff0000]おさかな[[4080ff]]をさがせ！";
@@ -1104,7 +1104,7 @@ public class Controller : MonoBehaviour {
             }
             else
             {
-                if ((int)data.system_language == 0)
+                if (data.system_language == SaveData.LANGUAGE.JAPANESE)
                 {
                     GameObject.Find("Found").GetComponent<UILabel>().text = delegateString("ステージ" + stage_no, 6);
                     if (game_type == 0)
@@ -1135,7 +1135,7 @@ public class Controller : MonoBehaviour {
             }
             if (game_type == 2)
             {
-                if ((int)data.system_language == 0)
+                if (data.system_language == SaveData.LANGUAGE.JAPANESE)
                 {
                     GameObject.Find("Found").GetComponent<UILabel>().text = delegateString("ランキング", 5);
                     GameObject.Find("Stage_name").GetComponent<UILabel>().text = "ねこじごく";
@@ -1148,7 +1148,7 @@ public class Controller : MonoBehaviour {
             }
             else
             {
-                if ((int)data.system_language == 0)
+                if (data.system_language == SaveData.LANGUAGE.JAPANESE)
                 {
                     GameObject.Find("Stage_name").GetComponent<UILabel>().text = stage_name[stage_no - 1];
                 }
@@ -1176,7 +1176,7 @@ public class Controller : MonoBehaviour {
             GameObject panel = GameObject.Find("UI Root (2D)/Camera/Center/StartPanel");
 
             //ゲームスタート前の画面上のラベル
-            if ((int)data.system_language == 0)
+            if (data.system_language == SaveData.LANGUAGE.JAPANESE)
             {
                 ui_center.transform.Find("RankingHisorePanel/Input/Label").GetComponent<UILabel>().text = "いれるにゃ";
                 ui_center.transform.Find("Clear_0/Label").GetComponent<UILabel>().text = "ねこまたはっけん！";
@@ -1678,7 +1678,7 @@ public class Controller : MonoBehaviour {
                     StartCoroutine("WaitStarSE", 0.7f);
                     star_obj.transform.FindChild("Sprite - Star_disable_01").gameObject.SetActive(true);
                     result_obj[0].SetActive(true);
-                    if ((int)data.system_language == 0)
+                    if (data.system_language == SaveData.LANGUAGE.JAPANESE)
                     {
                         GameObject.Find("nekomata_name").GetComponent<UILabel>().text = "ねこまた";
                     }
@@ -1698,7 +1698,7 @@ public class Controller : MonoBehaviour {
                     Destroy(result_obj[1].transform.GetChild(0).gameObject);
                     string[] name_strs = { "ねこまっする", "ねこりっち", "ねこそふと", "ねここ", "ねこじょおう", "ねこさむらい", "ねこせいじん", "ねこかいぞく", "ねこゆうしゃ", "ねこみみみ" };
                     string[] name_strs_english = { "ＭＵＳＣＬＥ", "ＲＩＣＨ", "ＩＣＥＣＡＴ", "ＣＡＴＹ", "ＱＵＥＥＮ", "ＳＡＭＵ\nＲＡＩ", "ＡＬＩＥＮ", "ＰＩＲＡＴＥ", "ＨＥＲＯ", "ＴＲＩＣＡＴ" };
-                    if ((int)data.system_language == 0)
+                    if (data.system_language == SaveData.LANGUAGE.JAPANESE)
                     {
                         GameObject.Find("nekomata_name").GetComponent<UILabel>().text = "ねこまた";
                         GameObject.Find("henneko_name").GetComponent<UILabel>().text = name_strs[stage_no - 1];
@@ -1757,7 +1757,7 @@ public class Controller : MonoBehaviour {
         {
             string uraText;
             string thetext;
-            if ((int)data.system_language == 0)
+            if (data.system_language == SaveData.LANGUAGE.JAPANESE)
             {
                 uraText = string.Empty;
                 thetext = "大量のねこの中から尻尾が二本の「ねこまた」を探す「ねこ、探してます」っていうゲームが超ムズい！\nでも謎の中毒性があってクセになる…。\n無料で遊べて暇つぶしにもピッタリだから、やってみてね！\n";
