@@ -80,7 +80,7 @@ public class StartHintCat : MonoBehaviour {
 	IEnumerator Animation()
 	{
 		Controller controller = Controller.getInstance();
-		this.wait_time = (float)atari_id;
+		this.wait_time = atari_id;
         if(controller.game_type == 0){
 			wait_time = 4 + wait_time/5;
 		}

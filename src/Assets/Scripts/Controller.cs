@@ -132,7 +132,7 @@ public class Controller : MonoBehaviour {
 
     void setScreen()
     {
-        float ratio = (float)HEIGHT / (float)Screen.height;
+        float ratio = (float)HEIGHT / Screen.height;
         if (ratio > 1.0f) ratio = 1.0f;
         int width = (int)(Screen.width * ratio);
         int height = (int)(Screen.height * ratio);
@@ -591,11 +591,11 @@ public class Controller : MonoBehaviour {
                 dummy.GetComponent<TweenScale>().enabled = true;
                 if (new_stage != 9)
                 {
-                    var effect = Instantiate(newStageEffect, new Vector3(-0.35f + 0.35f * (new_stage % 3), 0.6f - 0.37f * (new_stage / 3), 0.0f), Quaternion.identity);
+                    Instantiate(newStageEffect, new Vector3(-0.35f + 0.35f * (new_stage % 3), 0.6f - 0.37f * (new_stage / 3), 0.0f), Quaternion.identity);
                 }
                 else
                 {
-                    var effect = Instantiate(newStageEffect, new Vector3(0.35f, -0.53f, 0.0f), Quaternion.identity);
+                    Instantiate(newStageEffect, new Vector3(0.35f, -0.53f, 0.0f), Quaternion.identity);
                 }
 
                 GameObject add_obj = GameObject.Find("AddStagePanel");
@@ -1349,10 +1349,10 @@ public class Controller : MonoBehaviour {
             {
                 tap_pos = Input.mousePosition;
             }
-            if (!is_menu && Input.GetButtonUp("Fire1") && Vector3.Distance(tap_pos, Input.mousePosition) / (float)Screen.width < 0.1f)
+            if (!is_menu && Input.GetButtonUp("Fire1") && Vector3.Distance(tap_pos, Input.mousePosition) / Screen.width < 0.1f)
             {
                 Vector3 worldPoint = main.camera.ScreenToWorldPoint(Input.mousePosition);
-                RaycastHit2D hit = Physics2D.Raycast((Vector2)(worldPoint + Vector3.forward), (Vector2)(-Vector3.forward));
+                RaycastHit2D hit = Physics2D.Raycast(worldPoint + Vector3.forward, -Vector3.forward);
                 if (hit)
                 {
                     clear_obj = hit.transform;
@@ -1916,7 +1916,6 @@ public class Controller : MonoBehaviour {
         }
 
         UIWidget fadeImage = obj_fade.GetComponent<UIWidget>();
-        Color col = fadeImage.color;
         fadeImage.color = new Color(fadeImage.color.r, fadeImage.color.g, fadeImage.color.b, value / 255);
     }
 
@@ -1943,7 +1942,7 @@ public class Controller : MonoBehaviour {
         string ret = string.Empty;
         for (int i = 0; i < str.ToCharArray().Length; i++)
         {
-            int chartonum = (int)str.ToCharArray()[i];
+            int chartonum = str.ToCharArray()[i];
             if (chartonum >= 48 && chartonum <= 57) ret += strnum.Substring(chartonum - 48, 1);
             else if (chartonum >= 65 && chartonum <= 90) ret += strupper.Substring(chartonum - 65, 1);
             else if (chartonum >= 97 && chartonum <= 122) ret += strlower.Substring(chartonum - 97, 1);

@@ -368,8 +368,7 @@ public class GameMain : MonoBehaviour{
 	}
 
 	public bool isHint(){
-		bool result = hint_cnt != before_hint_cnt && hint_num > 0;
-		return result;
+		return hint_cnt != before_hint_cnt && hint_num > 0;
 	}
 
 	public void addHint(int num){
