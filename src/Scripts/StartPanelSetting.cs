@@ -16,7 +16,7 @@ public class StartPanelSetting : MonoBehaviour {
 	[HideInInspector]
 	public bool canToutchFlag;
 	
-	private bool Flag = false;
+	private bool isToutchedFlag = false;
 
 	// Use this for innitialization 
 	void Start () {
@@ -163,8 +163,8 @@ public class StartPanelSetting : MonoBehaviour {
 	
 	// 無条件で画面がタップされたら、表示が消える
 	public void OnToutchEvent(){
-		if(Flag == false){
-			Flag = true;
+		if(isToutchedFlag == false){
+			isToutchedFlag = true;
 		}else{
 			return;
 		}

@@ -150,7 +150,7 @@ public class Controller : MonoBehaviour {
     void ChangeLanguageWithImage()
     {
         List<GameObject> disabled_obj = new List<GameObject>();
-        GameObject main = GameObject.Find("UI Root (2D)/Camera/Center");
+        GameObject center = GameObject.Find("UI Root (2D)/Camera/Center");
         string[] panel_name = { "FadePanel", "SelectLanguagePanel", "menuPanel","stagePanel",  // general
         "PopUpPanel","PopUp1Panel","PopUp2Panel","PopUp3Panel","AddStagePanel","RankingAPanel", "RankingBPanel", "OpenPanel", "HowtoPanel", "PublicityPanel","PublicityiOSPanel","PublicityAndroidPanel" , "MessagePanel", "CreditPanel",    // select
         "Clear_0","Clear_1","Clear_2", "MenuList","MenuPanel","KakuninPanel","HintPanel","Hint1DetailPanel","Hint2DetailPanel","Hint3DetailPanel","SHintPanel","SHint3DetailPanel","Arrow",   // game
@@ -159,9 +159,9 @@ public class Controller : MonoBehaviour {
         };
         foreach (string name in panel_name)
         {
-            if (FindActivePanel(main, name))
+            if (FindActivePanel(center, name))
             {
-                disabled_obj.Add(main.transform.Find(name).gameObject);
+                disabled_obj.Add(center.transform.Find(name).gameObject);
             }
         }
         foreach (var go in disabled_obj)
@@ -664,7 +664,7 @@ public class Controller : MonoBehaviour {
                         playSE("SE_select");
                         break;
                     case "Sprite - btn_OtherApp":  //他のおすすめを見ます
-                        sumApple();
+                        showOtherApp();
                         playSE("SE_select");
                         break;
                     case "SLock":  //SPECIALロック画像
@@ -1260,11 +1260,11 @@ public class Controller : MonoBehaviour {
             }
             else
             {
-                bool flag = main.isHint();
-                if (hint_badge.activeSelf != flag)
+                bool is_hint = main.isHint();
+                if (hint_badge.activeSelf != is_hint)
                 {
-                    hint_badge.SetActive(flag);
-                    hint_button.SetActive(flag);
+                    hint_badge.SetActive(is_hint);
+                    hint_button.SetActive(is_hint);
                 }
                 if (game_type == 1)
                 {
@@ -1482,7 +1482,7 @@ public class Controller : MonoBehaviour {
                     }
                     else
                     {
-                        int after = main.fish_obj.Count;
+                        int before_cnt = main.fish_obj.Count;
                         if (main.getFish(hit.collider.gameObject) == 0)
                         {
                             int time = (int)play_time;
@@ -1502,7 +1502,7 @@ public class Controller : MonoBehaviour {
                             is_lock = true;
                             game_flg = GAME_FLG.CLEAR;
                         }
-                        if (after != main.fish_obj.Count)
+                        if (before_cnt != main.fish_obj.Count)
                         {
                             UnityEngine.Object prefabs;
                             prefabs = Resources.Load("UIs/Effect/seikai");
@@ -1774,7 +1774,7 @@ public class Controller : MonoBehaviour {
                 switch (click_name)
                 {
                     case "Sprite - btn_OtherApp":   //他のおすすめを見ます
-                        sumApple();
+                        showOtherApp();
                         break;
                     case "Sprite - btn_pubReview":
                         Application.OpenURL("https://play.google.com/store/apps/details?id=" + appliAd + "&hl=ja");
@@ -1967,7 +1967,7 @@ public class Controller : MonoBehaviour {
         return ret;
     }
 
-    void sumApple()
+    void showOtherApp()
     {
         mIMobileOffer.Show();
     }
